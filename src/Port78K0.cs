@@ -1,0 +1,790 @@
+namespace MacroCtrl
+{
+    using CodeCreator;
+    using MacroCtrl.Common;
+    using MacroCtrl.Port;
+    using MacroCtrl.Properties;
+    using System;
+    using System.Collections;
+    using System.Collections.Specialized;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Text;
+    using System.Windows.Forms;
+    using System.Xml;
+    /// <summary>
+    /// Settings panel for the port pins. Each tab page is one port and holds one portItem per pin;
+    /// tabs are built from the device XML in InitPortPage and read back when code is generated.
+    /// </summary>
+    public class Port78K0 : MacroControl
+    {
+        private IContainer components;
+        private ImageList imlPort;
+        private Point m_Location;
+        [Macro(Name="Port")]
+        private ArrayList portAL;
+        private ArrayList portPageArray;
+        private XmlNode portDirNode;
+        [Macro(Fun="PORT_Init")]
+        private TabControl tabctlPort;
+        private TemplateReader tr;
+
+        /// <summary>
+        /// The order matters here. The tab control must exist before InitializeComponent supplies
+        /// imlPort, and portDirNode must be set before InitPortPage reads it.
+        /// </summary>
+        public Port78K0()
+        {
+            this.m_Location = new Point(0, 0);
+            this.portPageArray = new ArrayList();
+            this.tabctlPort = new TabControl();
+            this.portAL = new ArrayList();
+            this.InitializeComponent();
+            this.tabctlPort.Dock = DockStyle.Top;
+            this.tabctlPort.Location = new Point(0, 0);
+            this.tabctlPort.Multiline = true;
+            this.tabctlPort.Name = "tabctlPort";
+            this.tabctlPort.SelectedIndex = 0;
+            this.tabctlPort.Size = new Size(0x21a, 400);
+            this.tabctlPort.TabIndex = 0;
+            this.tabctlPort.ImageList = this.imlPort;
+            base.Size = this.tabctlPort.Size;
+            base.Controls.Add(this.tabctlPort);
+            this._name = "PORT";
+            this.tr = base.GetTplFile("_chgIO");
+            // Templates that call the "port" function are routed to GeneratePortIOCode, so its
+            // attach strings have to match those the templates use.
+            CodeCreator.delFunction function = new CodeCreator.delFunction(this.GeneratePortIOCode); 
+            TemplateReader.AddFunction("port", function);
+            this.portDirNode = DeviceInfo.xmlPortNode;
+            // Builds all tabs and pins, and adds any missing PORT_Change function entries to the
+            // shared XML. It runs once per instance.
+            this.InitPortPage();
+        }
+
+        /// <summary>
+        /// Returns one generated code fragment, chosen by attach. PM_SETTING, P_SETTING and
+        /// PU_SETTING give the mode, level and pull-up register writes for every port. The changeIO
+        /// family gives the direction-switching routines and their declarations, and ADPC_Define
+        /// gives the ADPC constants. Any other attach string yields an empty string.
+        /// </summary>
+        public string GeneratePortIOCode(TemplateReader tpl, string attach)
+        {
+            // The three register fragments are all built in one pass, and only the one that was
+            // asked for is returned. Each call therefore walks every pin again.
+            if ((attach == "PM_SETTING") || (attach == "P_SETTING") || (attach == "PU_SETTING"))
+            {
+                string str = "";
+                string str9 = "";
+                string str2 = "";
+                string str3 = "";
+
+                // Each tab page is one port. Its Tag holds the port number taken from the XML
+                // element name, and that number is used both for the register names and for the
+                // ADPC lookup.
+                foreach (Control control in this.tabctlPort.Controls)
+                {
+                    string str4 = "";
+                    string str5 = "";
+                    string str6 = "";
+                    string str7 = "";
+                    string str8 = "";
+                    // 0xff means the port has no ADPC attribute. Zero means it has one but no pin
+                    // is used yet. Any other value is one past the highest used pin's position on
+                    // the ADPC scale.
+                    int num = 0xff;
+                    int num2 = 0;
+                    XmlElement portChannelNode = (XmlElement)DeviceInfo.xmlPortNode.SelectSingleNode("Port" + control.Tag);
+                    if ((portChannelNode != null) && portChannelNode.HasAttribute("ADPC"))
+                    {
+                        str7 = portChannelNode.GetAttribute("ADPC").ToString();
+                        // The ADPC attribute is read as the port's group index. A pin's position
+                        // is group * 8 + pin, so ADPC "2" with pin "3" gives 19, and num becomes
+                        // 20.
+                        num = 0;
+                    }
+                    // Stays true only if no pin on this port is an input or an output. In that
+                    // case no PM line is written, even though NOT_USE terms have been collected.
+                    bool flag = true;
+                    foreach (portItem til in control.Controls)
+                    {
+                        bool flag2 = true;
+
+                        if (til.isIn)
+                        {
+                            flag2 = false;
+                            flag = false;
+                            str4 = str4 + "PMn" + til.Pmn + "_MODE_INPUT";
+                            if ((!string.IsNullOrEmpty(str7) && (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) >= num)))
+                            {
+                                num = (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) + 1);
+                            }
+                        }
+                        else if (til.isOut)
+                        {
+                            flag2 = false;
+                            flag = false;
+                            if (til.In)
+                            {
+                                str4 = str4 + "PMn" + til.Pmn + "_MODE_OUTPUT";
+                            }
+                            if (til.isOut1)
+                            {
+                                str6 = str6 + "Pn" + til.Pmn + "_OUTPUT_1";
+                            }
+                            else
+                            {
+                                str6 = str6 + "Pn" + til.Pmn + "_OUTPUT_0";
+                            }
+                            if ((!string.IsNullOrEmpty(str7) && (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) >= num)))
+                            {
+                                num = (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) + 1);
+                            }
+                        }
+                        else
+                        {
+                            str4 = str4 + "PMn" + til.Pmn + "_NOT_USE";
+                        }
+                        // A pull-up term is written only for pins that can have a pull-up, and
+                        // then only when the pin is an input or is unused with isPU set. Output
+                        // pins never get a PU term.
+                        if (til.Pullup && ((flag2 && til.isPU) || til.isIn))
+                        {
+                            if (til.isPU)
+                            {
+                                str5 = str5 + "PUn" + til.Pmn + "_PULLUP_ON";
+                            }
+                            else
+                            {
+                                str5 = str5 + "PUn" + til.Pmn + "_PULLUP_OFF";
+                            }
+                        }
+                        // A separator is added after every term, and the one left trailing after
+                        // the last pin is cut off below. C joins the terms with " | " and
+                        // assembler joins them with " OR ".
+                        if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                        {
+                            if (!(string.IsNullOrEmpty(str4) || str4.EndsWith(" | ")))
+                            {
+                                str4 = str4 + " | ";
+                            }
+                            if (!(string.IsNullOrEmpty(str6) || str6.EndsWith(" | ")))
+                            {
+                                str6 = str6 + " | ";
+                            }
+                            if (!(string.IsNullOrEmpty(str5) || str5.EndsWith(" | ")))
+                            {
+                                str5 = str5 + " | ";
+                            }
+                        }
+                        else if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_ASSEMBLER)
+                        {
+                            if (!(string.IsNullOrEmpty(str4) || str4.EndsWith(" OR ")))
+                            {
+                                str4 = str4 + " OR ";
+                            }
+                            if (!(string.IsNullOrEmpty(str6) || str6.EndsWith(" OR ")))
+                            {
+                                str6 = str6 + " OR ";
+                            }
+                            if (!(string.IsNullOrEmpty(str5) || str5.EndsWith(" OR ")))
+                            {
+                                str5 = str5 + " OR ";
+                            }
+                        }
+                    }
+                    // Skipped when the port has no input or output pin. The PM register then keeps
+                    // its reset value.
+                    if (!(string.IsNullOrEmpty(str4.Trim()) || flag))
+                    {
+                        if (str4.EndsWith(" | "))
+                        {
+                            str4 = str4.Substring(0, str4.Length - 3);
+                        }
+                        else if (str4.EndsWith(" OR "))
+                        {
+                            str4 = str4.Substring(0, str4.Length - 3);
+                        }
+                        if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                        {
+                            // A "Default" attribute in the device XML is ORed into the PM value,
+                            // so bits that have no pin on the panel still get the device's
+                            // required value.
+                            if ((portChannelNode != null) && !string.IsNullOrEmpty(portChannelNode.GetAttribute("Default")))
+                            {
+                                str8 = portChannelNode.GetAttribute("Default").ToString();
+                                str = str + "\r\n\tPM" + control.Tag.ToString() + " = " + str4 + " | " + str8 + ";";
+                            }
+                            else
+                            {
+                                str = str + "\r\n\tPM" + control.Tag.ToString() + " = " + str4 + ";";
+                            }
+                            // num2 is reset to 0 for every port, so each port that has used ADPC
+                            // pins overwrites str3. The ADPC line that is emitted comes from the
+                            // last such port in tab order.
+                            if (((num > 0) && (num != 0xff)) && (num > num2))
+                            {
+                                str3 = "\tADPC = PORT_ADPC_" + num.ToString() + "DIO;";
+                                num2 = num;
+                            }
+                        }
+                        else
+                        {
+                            if ((portChannelNode != null) && !string.IsNullOrEmpty(portChannelNode.GetAttribute("Default")))
+                            {
+                                str8 = portChannelNode.GetAttribute("Default").ToString();
+                                str = str + "\r\n\tMOV\t\tPM" + control.Tag.ToString() + ", #" + str4 + " OR " + str8 + "";
+                            }
+                            else
+                            {
+                                str = str + "\r\n\tMOV\t\tPM" + control.Tag.ToString() + ", #" + str4 + "";
+                            }
+                            if (((num > 0) && (num != 0xff)) && (num > num2))
+                            {
+                                str3 = "\tMOV\t\tADPC, #PORT_ADPC_" + num.ToString() + "DIO";
+                                num2 = num;
+                            }
+                        }
+                        str4 = "";
+                    }
+                    if (!string.IsNullOrEmpty(str5))
+                    {
+                        if (str5.EndsWith(" | "))
+                        {
+                            str5 = str5.Substring(0, str5.Length - 3);
+                        }
+                        else if (str5.EndsWith(" OR "))
+                        {
+                            str5 = str5.Substring(0, str5.Length - 3);
+                        }
+                        if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                        {
+                            str2 = str2 + "\r\n\tPU" + control.Tag.ToString() + " = " + str5 + ";";
+                        }
+                        else
+                        {
+                            str2 = str2 + "\r\n\tMOV\t\tPU" + control.Tag.ToString() + ", #" + str5 + "";
+                        }
+                        str5 = "";
+                    }
+                    if (!string.IsNullOrEmpty(str6))
+                    {
+                        if (str6.EndsWith(" | "))
+                        {
+                            str6 = str6.Substring(0, str6.Length - 3);
+                        }
+                        else if (str6.EndsWith(" OR "))
+                        {
+                            str6 = str6.Substring(0, str6.Length - 3);
+                        }
+                        if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                        {
+                            str9 = str9 + "\r\n\tP" + control.Tag.ToString() + " = " + str6 + ";";
+                        }
+                        else
+                        {
+                            str9 = str9 + "\r\n\tMOV\t\tP" + control.Tag.ToString() + ", #" + str6 + "";
+                        }
+                        str6 = "";
+                    }
+                }
+                // The ADPC write is appended only to the PM_SETTING fragment, after all the PM
+                // lines.
+                if (str3 != "")
+                {
+                    str = str + "\r\n" + str3;
+                }
+                if (attach == "PM_SETTING")
+                {
+                    return str;
+                }
+                if (attach == "P_SETTING")
+                {
+                    return str9;
+                }
+                if (attach == "PU_SETTING")
+                {
+                    return str2;
+                }
+                return "";
+            }
+            // These three attach values share one pass. The template yields the routine bodies,
+            // text10 collects the C prototypes or assembler EXTRN lines, and text11 collects the
+            // assembler PUBLIC lines.
+            if (((attach == "changeIO") || (attach == "changeIODefine")) || (attach == "changeIOPublicDefine"))
+            {
+                string text8 = "";
+                string text10 = "";
+                string text11 = "";
+                // The reader is shared across calls. Clearing it first means the template is
+                // expanded only for the pins that are currently switchable.
+                this.tr.LocalTag.Clear();
+                foreach (Control control2 in this.tabctlPort.Controls)
+                {
+                    foreach (portItem item in control2.Controls)
+                    {
+                        if (!item.isChangeIO)
+                        {
+                            continue;
+                        }
+                        StringDictionary sd = new StringDictionary();
+                        // These flags steer the template. NO_INPUT drops the input routine for
+                        // pins that cannot be inputs, and PULLUP adds the pull-up handling.
+                        if (!item.In)
+                        {
+                            sd.Add("NO_INPUT", "");
+                        }
+                        if (item.Pullup)
+                        {
+                            sd.Add("PULLUP", "");
+                        }
+                        sd.Add("m", control2.Tag.ToString());
+                        sd.Add("n", item.Pmn);
+                        sd.Add("PORT_ChangePmnInput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Input"]);
+                        sd.Add("PORT_ChangePmnOutput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Output"]);
+                        sd.Add("channel", control2.Tag.ToString());
+                        sd.Add("item", item.Pmn);
+                        this.tr.LocalTag.Add(sd);
+                       
+                        string text13 = "";
+                        string text14 = "";
+                        // The user may rename a routine through the UserName attribute; otherwise
+                        // the library name is used. If the node is missing, the name stays empty.
+                        XmlElement portInputIONode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Input");
+                        if (portInputIONode != null)
+                        {
+                            if (!string.IsNullOrEmpty(portInputIONode.GetAttribute("UserName")))
+                            {
+                                text13 = portInputIONode.GetAttribute("UserName");
+                            }
+                            else
+                            {
+                                text13 = "PORT_Change" + item.MacroName + "Input";
+                            }
+                        }
+                        XmlElement portOutputIONode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Output");
+                        if (portOutputIONode != null)
+                        {
+                            if (!string.IsNullOrEmpty(portOutputIONode.GetAttribute("UserName")))
+                            {
+                                text14 = portOutputIONode.GetAttribute("UserName");
+                            }
+                            else
+                            {
+                                text14 = "PORT_Change" + item.MacroName + "Output";
+                            }
+                        }
+                        if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                        {
+                            // In C, a pin that can have a pull-up gets an input routine that takes
+                            // enablePU. The output routine always takes the initial level.
+                            if (item.Pullup)
+                            {
+                                text10 = text10 + "\r\nvoid " + text13 + "( BOOL enablePU );";
+                            }
+                            else if (item.In)
+                            {
+                                text10 = text10 + "\r\nvoid " + text13 + "( );";
+                            }
+                            text10 = text10 + "\r\nvoid " + text14 + "( BOOL initialValue );";
+                        }
+                        else
+                        {
+                            if (item.In)
+                            {
+                                text10 = text10 + "\r\nEXTRN " + text13;
+                                text11 = text11 + "\r\nPUBLIC " + text13;
+                            }
+                            text10 = text10 + "\r\nEXTRN " + text14;
+                            text11 = text11 + "\r\nPUBLIC " + text14;
+                        }
+                    }
+                }
+                // GetCode is called only when at least one pin is switchable; otherwise the
+                // routines fragment is empty.
+                if ((this.tr != null) && (this.tr.LocalTag.Count != 0))
+                {
+
+                    text8 = this.tr.GetCode();
+                }
+                if (string.IsNullOrEmpty(text8))
+                {
+                    text8 = "";
+                }
+
+                if (attach == "changeIO")
+                {
+                  
+                    return text8;
+                }
+                if (attach == "changeIODefine")
+                {
+                    return (text10 + "\r\n");
+                }
+                if (attach == "changeIOPublicDefine")
+                {
+                    return (text11 + "\r\n");
+                }
+            }
+            else if (attach == "ADPC_Define")
+            {
+                string str10 = "";
+                int num3 = 0;
+                // One AD pin node that carries a Port attribute is counted for each analog-capable
+                // pin.
+                XmlNodeList list = DeviceInfo.xmlPinNode.SelectNodes("AD//*[@Port]");
+                if (list != null)
+                {
+                    num3 = list.Count;
+                }
+                if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
+                {
+                    str10 = str10 + "/* ADPC define */";
+                    // The loop runs from 0 to the count inclusive, so there are count + 1 defines.
+                    // For 8 AD pins this gives PORT_ADPC_0DIO through PORT_ADPC_8DIO, which covers
+                    // every value num can reach above.
+                    for (int i = 0; i <= num3; i++)
+                    {
+                        str10 = str10 + "\r\n#define PORT_ADPC_" + i.ToString() + "DIO\t\t" + i.ToString() + "";
+                    }
+                }
+                else if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_ASSEMBLER)
+                {
+                    str10 = str10 + "; ADPC define";
+                    for (int j = 0; j <= num3; j++)
+                    {
+                        str10 = str10 + "\r\nPORT_ADPC_" + j.ToString() + "DIO\t\tEQU\t\t" + j.ToString() + "";
+                    }
+                }
+                return ("\r\n" + str10);
+            }
+            return "";
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new Container();
+            ComponentResourceManager manager = new ComponentResourceManager(typeof(Port78K0));
+            this.imlPort = new ImageList(this.components);
+            ((ISupportInitialize)this.errPvdPin).BeginInit();
+            base.SuspendLayout();
+            manager.ApplyResources(this.errPvdPin, "errPvdPin");
+            this.imlPort.ImageStream = (ImageListStreamer)manager.GetObject("imlPort.ImageStream");
+            this.imlPort.TransparentColor = Color.Transparent;
+            this.imlPort.Images.SetKeyName(0, "check1.ico");
+            base.AccessibleDescription = null;
+            base.AccessibleName = null;
+            manager.ApplyResources(this, "$this");
+            base.AutoScaleMode = AutoScaleMode.Font;
+            this.BackgroundImage = null;
+            this.errPvdPin.SetError(this, manager.GetString("$this.Error"));
+            this.Font = null;
+            this.errPvdPin.SetIconAlignment(this, (ErrorIconAlignment)manager.GetObject("$this.IconAlignment"));
+            this.errPvdPin.SetIconPadding(this, (int)manager.GetObject("$this.IconPadding"));
+            base.Name = "Port78K0";
+            this.toolTip.SetToolTip(this, manager.GetString("$this.ToolTip"));
+            this.Load += new EventHandler(this.Port78K0_Load);
+            ((ISupportInitialize)this.errPvdPin).EndInit();
+            base.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Builds one tab for each child of the port node. A port with more than 8 pins is split
+        /// into two tabs, named with "-1" and "-2".
+        /// </summary>
+        private void InitPortPage()
+        {
+           
+            TabPage page;  
+            XmlElement element;
+            bool flag = false;
+            XmlElement element2 = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//Port.c");
+            if (this.portDirNode != null)
+            {
+                for (ushort i = 0; i < this.portDirNode.ChildNodes.Count; i = (ushort)(i + 1))
+                {
+                    string text;
+                    element = (XmlElement)this.portDirNode.ChildNodes.Item(i);
+                    this.portPageArray.Add(element.Name.ToString());
+                    TabPage page2 = new TabPage();
+                    page2.AutoScroll = true;
+                    page = new TabPage();
+                    page2.AutoScroll = true;
+                    if (element.ChildNodes.Count > 8)
+                    {
+                        flag = true;
+                    }
+                    else
+                    {
+                        flag = false;
+                    }
+                    if (DeviceInfo.isJapLang && element.HasAttribute("JCaption"))
+                    {
+                        text = element.GetAttribute("JCaption");
+                    }
+                    else
+                    {
+                        text = element.Name;
+                    }
+                    if (!flag)
+                    {
+                        // The Tag drops the first four characters of the element name, so "Port12"
+                        // gives "12".
+                        page2.Name = "tp" + ((string)this.portPageArray[i]);
+                        page2.Text = text;
+                        page2.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
+                        this.tabctlPort.Controls.Add(page2);
+                    }
+                    else
+                    {
+                        page2.Name = "tp" + ((string)this.portPageArray[i]) + "-1";
+                        page2.Text = text + "-1";
+                        page2.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
+                        this.tabctlPort.Controls.Add(page2);
+                        page.Name = "tp" + ((string)this.portPageArray[i]) + "-2";
+                        page.Text = text + "-2";
+                        page.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
+                        this.tabctlPort.Controls.Add(page);
+                    }
+                    this.m_Location.X = 0;
+                    this.m_Location.Y = 0;
+                    bool flag2 = false;
+                    for (ushort j = 0; j < element.ChildNodes.Count; j = (ushort)(j + 1))
+                    {
+                        XmlElement element3 = (XmlElement)element.ChildNodes.Item(j);
+                        char[] chArray = element3.Name.ToCharArray();
+                        // Pins are moved to the second tab when the first pin whose name ends in a
+                        // digit above '7' is reached. Pins 0–7 go on the first tab and the rest on
+                        // the second, and the layout position is reset for the new tab.
+                        if ((chArray[chArray.Length - 1] > '7') && !flag2)
+                        {
+                            if (flag)
+                            {
+                                page2 = page;
+                                this.m_Location.X = 0;
+                                this.m_Location.Y = 0;
+                            }
+                            flag2 = true;
+                        }
+                        portItem item = new portItem();
+                        item.Caption = element3.Name;
+                        item.Name = "pitm" + element3.Name.ToString();
+
+                        item.Pm = "P" + ((string)this.portPageArray[i]).ToString().Substring(4);
+                        // Pmn is the pin name after the "P" plus port-number prefix, so pin "P123"
+                        // on port "12" gives "3". The generator parses Pmn as an integer for ADPC.
+                        item.Pmn = element3.Name.ToString().Substring(item.Pm.ToString().Length);
+                        // An Nch or Pullup attribute set on the port applies to all its pins and
+                        // takes precedence over the pin's own attribute. Without either, the value
+                        // is false.
+                        if ((element.Attributes["Nch"] != null) && !string.IsNullOrEmpty(element.Attributes["Nch"].Value))
+                        {
+                            item.Nch = bool.Parse(element.Attributes["Nch"].Value);
+                        }
+                        else if ((element3.Attributes["Nch"] != null) && !string.IsNullOrEmpty(element3.Attributes["Nch"].Value))
+                        {
+                            item.Nch = bool.Parse(element3.Attributes["Nch"].Value);
+                        }
+                        else
+                        {
+                            item.Nch = false;
+                        }
+                        if ((element.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(element.Attributes["Pullup"].Value))
+                        {
+                            item.Pullup = bool.Parse(element.Attributes["Pullup"].Value);
+                        }
+                        else if ((element3.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(element3.Attributes["Pullup"].Value))
+                        {
+                            item.Pullup = bool.Parse(element3.Attributes["Pullup"].Value);
+                        }
+                        else
+                        {
+                            item.Pullup = false;
+                        }
+                        // In keeps the portItem's own value unless the XML sets it explicitly.
+                        if ((element3.Attributes["In"] != null) && !string.IsNullOrEmpty(element3.Attributes["In"].Value))
+                        {
+                            item.In = bool.Parse(element3.Attributes["In"].Value);
+                        }
+                        item.Location = new Point(this.m_Location.X + 5, this.m_Location.Y);
+                        this.m_Location.Y += item.Height + 1;
+                        page2.Controls.Add(item);
+                        this.portAL.Add(item);
+                        // Adds hidden, unused function entries for this pin's change routines if
+                        // they are missing, so that the generator and the Setting visibility
+                        // toggles always find a node. The Input entry is created only for pins
+                        // that can be inputs.
+                        if ((element2.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Input") == null) && item.In)
+                        {
+                            XmlElement element4 = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Input");
+
+                            XmlAttribute newAttr = DeviceInfo.xmlDoc.CreateAttribute("UserName");
+                            element4.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("LibName");
+                            newAttr.Value = "PORT_Change" + item.MacroName + "Input";
+                            element4.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("InUse");
+                            element4.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("Visible");
+                            newAttr.Value = "false";
+                            element4.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("Info");
+                            element4.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("JInfo");
+                            element4.Attributes.Append(newAttr);
+                            element2.AppendChild(element4);
+                        }
+                        if (element2.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Output") == null)
+                        {
+                            XmlElement element5 = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Output");
+                            XmlAttribute attribute2 = DeviceInfo.xmlDoc.CreateAttribute("UserName");
+                            element5.Attributes.Append(attribute2);
+                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("LibName");
+                            attribute2.Value = "PORT_Change" + item.MacroName + "Output";
+                            element5.Attributes.Append(attribute2);
+                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("InUse");
+                            element5.Attributes.Append(attribute2);
+                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("Visible");
+                            attribute2.Value = "false";
+                            element5.Attributes.Append(attribute2);
+                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("Info");
+                            element5.Attributes.Append(attribute2);
+                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("JInfo");
+                            element5.Attributes.Append(attribute2);
+                            element2.AppendChild(element5);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks a tab with the check icon when any pin on it is in use, and clears the icon
+        /// otherwise.
+        /// </summary>
+        private void Port78K0_Load(object sender, EventArgs e)
+        {
+            bool flag = false;
+            foreach (Control control in this.tabctlPort.Controls)
+            {
+                flag = false;
+                foreach (Control control2 in control.Controls)
+                {
+                    if (((portItem)control2).InUse)
+                    {
+                        flag = true;
+                        break;
+                    }
+                }
+                if (flag)
+                {
+                    ((TabPage)control).ImageIndex = 0;
+                }
+                else
+                {
+                    ((TabPage)control).ImageIndex = -1;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The panel counts as in use as soon as one pin is in use, so the loop stops at the first
+        /// such pin.
+        /// </summary>
+        public void RefreshPortInuse()
+        {
+            this._inuse = false;
+            foreach (Control control in this.tabctlPort.Controls)
+            {
+                foreach (Control control2 in control.Controls)
+                {
+                    if (((portItem)control2).InUse)
+                    {
+                        this._inuse = true;
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Resets either every pin or only the pins on the selected tab, depending on the global
+        /// default-scope setting.
+        /// </summary>
+        public override void ShowDefault()
+        {
+            if (DeviceInfo.isTopMostDefault)
+            {
+                foreach (TabPage page in this.tabctlPort.TabPages)
+                {
+                    foreach (Control control in page.Controls)
+                    {
+                        ((portItem)control).SetItemDefault();
+                    }
+                }
+            }
+            else
+            {
+                foreach (Control control2 in this.tabctlPort.TabPages[this.tabctlPort.SelectedIndex].Controls)
+                {
+                    ((portItem)control2).SetItemDefault();
+                }
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Before handing back the base setting, this shows the change routines of switchable pins
+        /// and hides those of other pins. Nodes that have child elements are left untouched.
+        /// </summary>
+        public override MacroSetting Setting
+        {
+            get
+            {
+               
+               
+                XmlElement portChannelNode;
+                // Every control on a page is cast to portItem, so pages must hold only pin items.
+                foreach (Control control in this.tabctlPort.Controls)
+                {
+                    foreach (Control control2 in control.Controls)
+                    {
+                        if (((portItem)control2).isChangeIO)
+                        {
+                            portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Input");
+                            if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                            {
+                                portChannelNode.Attributes["Visible"].Value = "true";
+                            }
+                            portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Output");
+                            if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                            {
+                                portChannelNode.Attributes["Visible"].Value = "true";
+                            }
+                            continue;
+                        }
+                        portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Input");
+                        if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                        {
+                            portChannelNode.Attributes["Visible"].Value = "false";
+                        }
+                        portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Output");
+                        if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                        {
+                            portChannelNode.Attributes["Visible"].Value = "false";
+                        }
+                    }
+                }
+                return base.Setting;
+            }
+        }
+    }
+}
