@@ -203,7 +203,7 @@ namespace MacroCtrl
                         }
                         else if (str4.EndsWith(" OR "))
                         {
-                            str4 = str4.Substring(0, str4.Length - 3);
+                            str4 = str4.Substring(0, str4.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
@@ -255,7 +255,7 @@ namespace MacroCtrl
                         }
                         else if (str5.EndsWith(" OR "))
                         {
-                            str5 = str5.Substring(0, str5.Length - 3);
+                            str5 = str5.Substring(0, str5.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
@@ -275,7 +275,7 @@ namespace MacroCtrl
                         }
                         else if (str6.EndsWith(" OR "))
                         {
-                            str6 = str6.Substring(0, str6.Length - 3);
+                            str6 = str6.Substring(0, str6.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
