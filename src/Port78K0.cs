@@ -78,6 +78,7 @@ namespace MacroCtrl
                 string str9 = "";
                 string str2 = "";
                 string str3 = "";
+                int num2 = 0;
 
                 // Each tab page is one port. Its Tag holds the port number taken from the XML
                 // element name, and that number is used both for the register names and for the
@@ -93,7 +94,6 @@ namespace MacroCtrl
                     // is used yet. Any other value is one past the highest used pin's position on
                     // the ADPC scale.
                     int num = 0xff;
-                    int num2 = 0;
                     XmlElement portChannelNode = (XmlElement)DeviceInfo.xmlPortNode.SelectSingleNode("Port" + control.Tag);
                     if ((portChannelNode != null) && portChannelNode.HasAttribute("ADPC"))
                     {
@@ -219,9 +219,8 @@ namespace MacroCtrl
                             {
                                 str = str + "\r\n\tPM" + control.Tag.ToString() + " = " + str4 + ";";
                             }
-                            // num2 is reset to 0 for every port, so each port that has used ADPC
-                            // pins overwrites str3. The ADPC line that is emitted comes from the
-                            // last such port in tab order.
+                            // num2 keeps the highest value over all ports, so the ADPC line that
+                            // is emitted comes from the highest used ADPC pin of any port.
                             if (((num > 0) && (num != 0xff)) && (num > num2))
                             {
                                 str3 = "\tADPC = PORT_ADPC_" + num.ToString() + "DIO;";
@@ -509,7 +508,7 @@ namespace MacroCtrl
                     TabPage page2 = new TabPage();
                     page2.AutoScroll = true;
                     page = new TabPage();
-                    page2.AutoScroll = true;
+                    page.AutoScroll = true;
                     if (element.ChildNodes.Count > 8)
                     {
                         flag = true;

@@ -285,6 +285,10 @@ namespace PortTests
             Check(port, "P25", "rdbIn");
             Check(port, "P21", "rdbOut");
             Assert.EndsWith(";\r\n\tADPC = PORT_ADPC_6DIO;", port.GeneratePortIOCode(null, "PM_SETTING"));
+            Port("Port1").SetAttribute("ADPC", "1");
+            Check(port, "P11", "rdbIn");
+            Assert.EndsWith(";\r\n\tADPC = PORT_ADPC_10DIO;", port.GeneratePortIOCode(null, "PM_SETTING"));
+            Check(port, "P11", "rdbUnused");
             DeviceInfo.PrjLanguage = PrjLanguage_t.PRJLANG_ASSEMBLER;
             Assert.EndsWith("_NOT_USE\r\n\tMOV\t\tADPC, #PORT_ADPC_6DIO", port.GeneratePortIOCode(null, "PM_SETTING"));
         }
