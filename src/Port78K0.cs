@@ -74,89 +74,89 @@ namespace MacroCtrl
             // asked for is returned. Each call therefore walks every pin again.
             if ((attach == "PM_SETTING") || (attach == "P_SETTING") || (attach == "PU_SETTING"))
             {
-                string str = "";
-                string str9 = "";
-                string str2 = "";
-                string str3 = "";
-                int num2 = 0;
+                string pmCode = "";
+                string pCode = "";
+                string puCode = "";
+                string adpcLine = "";
+                int highestAdpc = 0;
 
                 // Each tab page is one port. Its Tag holds the port number taken from the XML
                 // element name, and that number is used both for the register names and for the
                 // ADPC lookup.
-                foreach (Control control in this.tabctlPort.Controls)
+                foreach (Control page in this.tabctlPort.Controls)
                 {
-                    string str4 = "";
-                    string str5 = "";
-                    string str6 = "";
-                    string str7 = "";
-                    string str8 = "";
+                    string pmTerms = "";
+                    string puTerms = "";
+                    string pTerms = "";
+                    string adpcGroup = "";
+                    string defaultValue = "";
                     // 0xff means the port has no ADPC attribute. Zero means it has one but no pin
                     // is used yet. Any other value is one past the highest used pin's position on
                     // the ADPC scale.
-                    int num = 0xff;
-                    XmlElement portChannelNode = (XmlElement)DeviceInfo.xmlPortNode.SelectSingleNode("Port" + control.Tag);
+                    int adpc = 0xff;
+                    XmlElement portChannelNode = (XmlElement)DeviceInfo.xmlPortNode.SelectSingleNode("Port" + page.Tag);
                     if ((portChannelNode != null) && portChannelNode.HasAttribute("ADPC"))
                     {
-                        str7 = portChannelNode.GetAttribute("ADPC").ToString();
+                        adpcGroup = portChannelNode.GetAttribute("ADPC");
                         // The ADPC attribute is read as the port's group index. A pin's position
-                        // is group * 8 + pin, so ADPC "2" with pin "3" gives 19, and num becomes
+                        // is group * 8 + pin, so ADPC "2" with pin "3" gives 19, and adpc becomes
                         // 20.
-                        num = 0;
+                        adpc = 0;
                     }
                     // Stays true only if no pin on this port is an input or an output. In that
                     // case no PM line is written, even though NOT_USE terms have been collected.
-                    bool flag = true;
-                    foreach (portItem til in control.Controls)
+                    bool portUnused = true;
+                    foreach (portItem item in page.Controls)
                     {
-                        bool flag2 = true;
+                        bool pinUnused = true;
 
-                        if (til.isIn)
+                        if (item.isIn)
                         {
-                            flag2 = false;
-                            flag = false;
-                            str4 = str4 + "PMn" + til.Pmn + "_MODE_INPUT";
-                            if ((!string.IsNullOrEmpty(str7) && (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) >= num)))
+                            pinUnused = false;
+                            portUnused = false;
+                            pmTerms = pmTerms + "PMn" + item.Pmn + "_MODE_INPUT";
+                            if (!string.IsNullOrEmpty(adpcGroup) && int.Parse(adpcGroup) * 8 + int.Parse(item.Pmn) >= adpc)
                             {
-                                num = (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) + 1);
+                                adpc = int.Parse(adpcGroup) * 8 + int.Parse(item.Pmn) + 1;
                             }
                         }
-                        else if (til.isOut)
+                        else if (item.isOut)
                         {
-                            flag2 = false;
-                            flag = false;
-                            if (til.In)
+                            pinUnused = false;
+                            portUnused = false;
+                            if (item.In)
                             {
-                                str4 = str4 + "PMn" + til.Pmn + "_MODE_OUTPUT";
+                                pmTerms = pmTerms + "PMn" + item.Pmn + "_MODE_OUTPUT";
                             }
-                            if (til.isOut1)
+                            if (item.isOut1)
                             {
-                                str6 = str6 + "Pn" + til.Pmn + "_OUTPUT_1";
+                                pTerms = pTerms + "Pn" + item.Pmn + "_OUTPUT_1";
                             }
                             else
                             {
-                                str6 = str6 + "Pn" + til.Pmn + "_OUTPUT_0";
+                                pTerms = pTerms + "Pn" + item.Pmn + "_OUTPUT_0";
                             }
-                            if ((!string.IsNullOrEmpty(str7) && (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) >= num)))
+                            if (!string.IsNullOrEmpty(adpcGroup) && int.Parse(adpcGroup) * 8 + int.Parse(item.Pmn) >= adpc)
                             {
-                                num = (((int.Parse(str7) * 8) + int.Parse(til.Pmn)) + 1);
+                                adpc = int.Parse(adpcGroup) * 8 + int.Parse(item.Pmn) + 1;
                             }
                         }
                         else
                         {
-                            str4 = str4 + "PMn" + til.Pmn + "_NOT_USE";
+                            pmTerms = pmTerms + "PMn" + item.Pmn + "_NOT_USE";
                         }
                         // A pull-up term is written only for pins that can have a pull-up, and
                         // then only when the pin is an input or is unused with isPU set. Output
                         // pins never get a PU term.
-                        if (til.Pullup && ((flag2 && til.isPU) || til.isIn))
+                        if (item.Pullup && ((pinUnused && item.isPU) || item.isIn))
                         {
-                            if (til.isPU)
+                            if (item.isPU)
                             {
-                                str5 = str5 + "PUn" + til.Pmn + "_PULLUP_ON";
+                                puTerms = puTerms + "PUn" + item.Pmn + "_PULLUP_ON";
                             }
                             else
                             {
-                                str5 = str5 + "PUn" + til.Pmn + "_PULLUP_OFF";
+                                puTerms = puTerms + "PUn" + item.Pmn + "_PULLUP_OFF";
                             }
                         }
                         // A separator is added after every term, and the one left trailing after
@@ -164,46 +164,46 @@ namespace MacroCtrl
                         // assembler joins them with " OR ".
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
-                            if (!(string.IsNullOrEmpty(str4) || str4.EndsWith(" | ")))
+                            if (!(string.IsNullOrEmpty(pmTerms) || pmTerms.EndsWith(" | ")))
                             {
-                                str4 = str4 + " | ";
+                                pmTerms = pmTerms + " | ";
                             }
-                            if (!(string.IsNullOrEmpty(str6) || str6.EndsWith(" | ")))
+                            if (!(string.IsNullOrEmpty(pTerms) || pTerms.EndsWith(" | ")))
                             {
-                                str6 = str6 + " | ";
+                                pTerms = pTerms + " | ";
                             }
-                            if (!(string.IsNullOrEmpty(str5) || str5.EndsWith(" | ")))
+                            if (!(string.IsNullOrEmpty(puTerms) || puTerms.EndsWith(" | ")))
                             {
-                                str5 = str5 + " | ";
+                                puTerms = puTerms + " | ";
                             }
                         }
                         else if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_ASSEMBLER)
                         {
-                            if (!(string.IsNullOrEmpty(str4) || str4.EndsWith(" OR ")))
+                            if (!(string.IsNullOrEmpty(pmTerms) || pmTerms.EndsWith(" OR ")))
                             {
-                                str4 = str4 + " OR ";
+                                pmTerms = pmTerms + " OR ";
                             }
-                            if (!(string.IsNullOrEmpty(str6) || str6.EndsWith(" OR ")))
+                            if (!(string.IsNullOrEmpty(pTerms) || pTerms.EndsWith(" OR ")))
                             {
-                                str6 = str6 + " OR ";
+                                pTerms = pTerms + " OR ";
                             }
-                            if (!(string.IsNullOrEmpty(str5) || str5.EndsWith(" OR ")))
+                            if (!(string.IsNullOrEmpty(puTerms) || puTerms.EndsWith(" OR ")))
                             {
-                                str5 = str5 + " OR ";
+                                puTerms = puTerms + " OR ";
                             }
                         }
                     }
                     // Skipped when the port has no input or output pin. The PM register then keeps
                     // its reset value.
-                    if (!(string.IsNullOrEmpty(str4.Trim()) || flag))
+                    if (!(string.IsNullOrEmpty(pmTerms.Trim()) || portUnused))
                     {
-                        if (str4.EndsWith(" | "))
+                        if (pmTerms.EndsWith(" | "))
                         {
-                            str4 = str4.Substring(0, str4.Length - 3);
+                            pmTerms = pmTerms.Substring(0, pmTerms.Length - 3);
                         }
-                        else if (str4.EndsWith(" OR "))
+                        else if (pmTerms.EndsWith(" OR "))
                         {
-                            str4 = str4.Substring(0, str4.Length - 4);
+                            pmTerms = pmTerms.Substring(0, pmTerms.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
@@ -212,98 +212,98 @@ namespace MacroCtrl
                             // required value.
                             if ((portChannelNode != null) && !string.IsNullOrEmpty(portChannelNode.GetAttribute("Default")))
                             {
-                                str8 = portChannelNode.GetAttribute("Default").ToString();
-                                str = str + "\r\n\tPM" + control.Tag.ToString() + " = " + str4 + " | " + str8 + ";";
+                                defaultValue = portChannelNode.GetAttribute("Default");
+                                pmCode = pmCode + "\r\n\tPM" + page.Tag.ToString() + " = " + pmTerms + " | " + defaultValue + ";";
                             }
                             else
                             {
-                                str = str + "\r\n\tPM" + control.Tag.ToString() + " = " + str4 + ";";
+                                pmCode = pmCode + "\r\n\tPM" + page.Tag.ToString() + " = " + pmTerms + ";";
                             }
-                            // num2 keeps the highest value over all ports, so the ADPC line that
-                            // is emitted comes from the highest used ADPC pin of any port.
-                            if (((num > 0) && (num != 0xff)) && (num > num2))
+                            // highestAdpc keeps the highest value over all ports, so the ADPC line
+                            // that is emitted comes from the highest used ADPC pin of any port.
+                            if (adpc > 0 && adpc != 0xff && adpc > highestAdpc)
                             {
-                                str3 = "\tADPC = PORT_ADPC_" + num.ToString() + "DIO;";
-                                num2 = num;
+                                adpcLine = "\tADPC = PORT_ADPC_" + adpc.ToString() + "DIO;";
+                                highestAdpc = adpc;
                             }
                         }
                         else
                         {
                             if ((portChannelNode != null) && !string.IsNullOrEmpty(portChannelNode.GetAttribute("Default")))
                             {
-                                str8 = portChannelNode.GetAttribute("Default").ToString();
-                                str = str + "\r\n\tMOV\t\tPM" + control.Tag.ToString() + ", #" + str4 + " OR " + str8 + "";
+                                defaultValue = portChannelNode.GetAttribute("Default");
+                                pmCode = pmCode + "\r\n\tMOV\t\tPM" + page.Tag.ToString() + ", #" + pmTerms + " OR " + defaultValue;
                             }
                             else
                             {
-                                str = str + "\r\n\tMOV\t\tPM" + control.Tag.ToString() + ", #" + str4 + "";
+                                pmCode = pmCode + "\r\n\tMOV\t\tPM" + page.Tag.ToString() + ", #" + pmTerms;
                             }
-                            if (((num > 0) && (num != 0xff)) && (num > num2))
+                            if (adpc > 0 && adpc != 0xff && adpc > highestAdpc)
                             {
-                                str3 = "\tMOV\t\tADPC, #PORT_ADPC_" + num.ToString() + "DIO";
-                                num2 = num;
+                                adpcLine = "\tMOV\t\tADPC, #PORT_ADPC_" + adpc.ToString() + "DIO";
+                                highestAdpc = adpc;
                             }
                         }
-                        str4 = "";
+                        pmTerms = "";
                     }
-                    if (!string.IsNullOrEmpty(str5))
+                    if (!string.IsNullOrEmpty(puTerms))
                     {
-                        if (str5.EndsWith(" | "))
+                        if (puTerms.EndsWith(" | "))
                         {
-                            str5 = str5.Substring(0, str5.Length - 3);
+                            puTerms = puTerms.Substring(0, puTerms.Length - 3);
                         }
-                        else if (str5.EndsWith(" OR "))
+                        else if (puTerms.EndsWith(" OR "))
                         {
-                            str5 = str5.Substring(0, str5.Length - 4);
+                            puTerms = puTerms.Substring(0, puTerms.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
-                            str2 = str2 + "\r\n\tPU" + control.Tag.ToString() + " = " + str5 + ";";
+                            puCode = puCode + "\r\n\tPU" + page.Tag.ToString() + " = " + puTerms + ";";
                         }
                         else
                         {
-                            str2 = str2 + "\r\n\tMOV\t\tPU" + control.Tag.ToString() + ", #" + str5 + "";
+                            puCode = puCode + "\r\n\tMOV\t\tPU" + page.Tag.ToString() + ", #" + puTerms;
                         }
-                        str5 = "";
+                        puTerms = "";
                     }
-                    if (!string.IsNullOrEmpty(str6))
+                    if (!string.IsNullOrEmpty(pTerms))
                     {
-                        if (str6.EndsWith(" | "))
+                        if (pTerms.EndsWith(" | "))
                         {
-                            str6 = str6.Substring(0, str6.Length - 3);
+                            pTerms = pTerms.Substring(0, pTerms.Length - 3);
                         }
-                        else if (str6.EndsWith(" OR "))
+                        else if (pTerms.EndsWith(" OR "))
                         {
-                            str6 = str6.Substring(0, str6.Length - 4);
+                            pTerms = pTerms.Substring(0, pTerms.Length - 4);
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                         {
-                            str9 = str9 + "\r\n\tP" + control.Tag.ToString() + " = " + str6 + ";";
+                            pCode = pCode + "\r\n\tP" + page.Tag.ToString() + " = " + pTerms + ";";
                         }
                         else
                         {
-                            str9 = str9 + "\r\n\tMOV\t\tP" + control.Tag.ToString() + ", #" + str6 + "";
+                            pCode = pCode + "\r\n\tMOV\t\tP" + page.Tag.ToString() + ", #" + pTerms;
                         }
-                        str6 = "";
+                        pTerms = "";
                     }
                 }
                 // The ADPC write is appended only to the PM_SETTING fragment, after all the PM
                 // lines.
-                if (str3 != "")
+                if (adpcLine != "")
                 {
-                    str = str + "\r\n" + str3;
+                    pmCode = pmCode + "\r\n" + adpcLine;
                 }
                 if (attach == "PM_SETTING")
                 {
-                    return str;
+                    return pmCode;
                 }
                 if (attach == "P_SETTING")
                 {
-                    return str9;
+                    return pCode;
                 }
                 if (attach == "PU_SETTING")
                 {
-                    return str2;
+                    return puCode;
                 }
                 return "";
             }
