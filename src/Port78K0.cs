@@ -308,45 +308,44 @@ namespace MacroCtrl
                 return "";
             }
             // These three attach values share one pass. The template yields the routine bodies,
-            // text10 collects the C prototypes or assembler EXTRN lines, and text11 collects the
-            // assembler PUBLIC lines.
+            // declarations collects the C prototypes or assembler EXTRN lines, and
+            // publicDeclarations collects the assembler PUBLIC lines.
             if (((attach == "changeIO") || (attach == "changeIODefine")) || (attach == "changeIOPublicDefine"))
             {
-                string text8 = "";
-                string text10 = "";
-                string text11 = "";
+                string routines = "";
+                string declarations = "";
+                string publicDeclarations = "";
                 // The reader is shared across calls. Clearing it first means the template is
                 // expanded only for the pins that are currently switchable.
                 this.tr.LocalTag.Clear();
-                foreach (Control control2 in this.tabctlPort.Controls)
+                foreach (Control page in this.tabctlPort.Controls)
                 {
-                    foreach (portItem item in control2.Controls)
+                    foreach (portItem item in page.Controls)
                     {
                         if (!item.isChangeIO)
                         {
                             continue;
                         }
-                        StringDictionary sd = new StringDictionary();
+                        StringDictionary tags = new StringDictionary();
                         // These flags steer the template. NO_INPUT drops the input routine for
                         // pins that cannot be inputs, and PULLUP adds the pull-up handling.
                         if (!item.In)
                         {
-                            sd.Add("NO_INPUT", "");
+                            tags.Add("NO_INPUT", "");
                         }
                         if (item.Pullup)
                         {
-                            sd.Add("PULLUP", "");
+                            tags.Add("PULLUP", "");
                         }
-                        sd.Add("m", control2.Tag.ToString());
-                        sd.Add("n", item.Pmn);
-                        sd.Add("PORT_ChangePmnInput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Input"]);
-                        sd.Add("PORT_ChangePmnOutput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Output"]);
-                        sd.Add("channel", control2.Tag.ToString());
-                        sd.Add("item", item.Pmn);
-                        this.tr.LocalTag.Add(sd);
-                       
-                        string text13 = "";
-                        string text14 = "";
+                        tags.Add("m", page.Tag.ToString());
+                        tags.Add("n", item.Pmn);
+                        tags.Add("PORT_ChangePmnInput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Input"]);
+                        tags.Add("PORT_ChangePmnOutput", DeviceInfo.MacroTag(this.MacroName, this.InUse)["PORT_Change" + item.MacroName + "Output"]);
+                        tags.Add("channel", page.Tag.ToString());
+                        tags.Add("item", item.Pmn);
+                        this.tr.LocalTag.Add(tags);
+                        string inputName = "";
+                        string outputName = "";
                         // The user may rename a routine through the UserName attribute; otherwise
                         // the library name is used. If the node is missing, the name stays empty.
                         XmlElement portInputIONode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Input");
@@ -354,11 +353,11 @@ namespace MacroCtrl
                         {
                             if (!string.IsNullOrEmpty(portInputIONode.GetAttribute("UserName")))
                             {
-                                text13 = portInputIONode.GetAttribute("UserName");
+                                inputName = portInputIONode.GetAttribute("UserName");
                             }
                             else
                             {
-                                text13 = "PORT_Change" + item.MacroName + "Input";
+                                inputName = "PORT_Change" + item.MacroName + "Input";
                             }
                         }
                         XmlElement portOutputIONode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Output");
@@ -366,11 +365,11 @@ namespace MacroCtrl
                         {
                             if (!string.IsNullOrEmpty(portOutputIONode.GetAttribute("UserName")))
                             {
-                                text14 = portOutputIONode.GetAttribute("UserName");
+                                outputName = portOutputIONode.GetAttribute("UserName");
                             }
                             else
                             {
-                                text14 = "PORT_Change" + item.MacroName + "Output";
+                                outputName = "PORT_Change" + item.MacroName + "Output";
                             }
                         }
                         if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
@@ -379,23 +378,23 @@ namespace MacroCtrl
                             // enablePU. The output routine always takes the initial level.
                             if (item.Pullup)
                             {
-                                text10 = text10 + "\r\nvoid " + text13 + "( BOOL enablePU );";
+                                declarations = declarations + "\r\nvoid " + inputName + "( BOOL enablePU );";
                             }
                             else if (item.In)
                             {
-                                text10 = text10 + "\r\nvoid " + text13 + "( );";
+                                declarations = declarations + "\r\nvoid " + inputName + "( );";
                             }
-                            text10 = text10 + "\r\nvoid " + text14 + "( BOOL initialValue );";
+                            declarations = declarations + "\r\nvoid " + outputName + "( BOOL initialValue );";
                         }
                         else
                         {
                             if (item.In)
                             {
-                                text10 = text10 + "\r\nEXTRN " + text13;
-                                text11 = text11 + "\r\nPUBLIC " + text13;
+                                declarations = declarations + "\r\nEXTRN " + inputName;
+                                publicDeclarations = publicDeclarations + "\r\nPUBLIC " + inputName;
                             }
-                            text10 = text10 + "\r\nEXTRN " + text14;
-                            text11 = text11 + "\r\nPUBLIC " + text14;
+                            declarations = declarations + "\r\nEXTRN " + outputName;
+                            publicDeclarations = publicDeclarations + "\r\nPUBLIC " + outputName;
                         }
                     }
                 }
@@ -403,59 +402,57 @@ namespace MacroCtrl
                 // routines fragment is empty.
                 if ((this.tr != null) && (this.tr.LocalTag.Count != 0))
                 {
-
-                    text8 = this.tr.GetCode();
+                    routines = this.tr.GetCode();
                 }
-                if (string.IsNullOrEmpty(text8))
+                if (string.IsNullOrEmpty(routines))
                 {
-                    text8 = "";
+                    routines = "";
                 }
 
                 if (attach == "changeIO")
                 {
-                  
-                    return text8;
+                    return routines;
                 }
                 if (attach == "changeIODefine")
                 {
-                    return (text10 + "\r\n");
+                    return (declarations + "\r\n");
                 }
                 if (attach == "changeIOPublicDefine")
                 {
-                    return (text11 + "\r\n");
+                    return (publicDeclarations + "\r\n");
                 }
             }
             else if (attach == "ADPC_Define")
             {
-                string str10 = "";
-                int num3 = 0;
+                string defines = "";
+                int adPinCount = 0;
                 // One AD pin node that carries a Port attribute is counted for each analog-capable
                 // pin.
                 XmlNodeList list = DeviceInfo.xmlPinNode.SelectNodes("AD//*[@Port]");
                 if (list != null)
                 {
-                    num3 = list.Count;
+                    adPinCount = list.Count;
                 }
                 if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_C)
                 {
-                    str10 = str10 + "/* ADPC define */";
+                    defines = defines + "/* ADPC define */";
                     // The loop runs from 0 to the count inclusive, so there are count + 1 defines.
                     // For 8 AD pins this gives PORT_ADPC_0DIO through PORT_ADPC_8DIO, which covers
                     // every value num can reach above.
-                    for (int i = 0; i <= num3; i++)
+                    for (int i = 0; i <= adPinCount; i++)
                     {
-                        str10 = str10 + "\r\n#define PORT_ADPC_" + i.ToString() + "DIO\t\t" + i.ToString() + "";
+                        defines = defines + "\r\n#define PORT_ADPC_" + i.ToString() + "DIO\t\t" + i.ToString();
                     }
                 }
                 else if (DeviceInfo.PrjLanguage == PrjLanguage_t.PRJLANG_ASSEMBLER)
                 {
-                    str10 = str10 + "; ADPC define";
-                    for (int j = 0; j <= num3; j++)
+                    defines = defines + "; ADPC define";
+                    for (int j = 0; j <= adPinCount; j++)
                     {
-                        str10 = str10 + "\r\nPORT_ADPC_" + j.ToString() + "DIO\t\tEQU\t\t" + j.ToString() + "";
+                        defines = defines + "\r\nPORT_ADPC_" + j.ToString() + "DIO\t\tEQU\t\t" + j.ToString();
                     }
                 }
-                return ("\r\n" + str10);
+                return ("\r\n" + defines);
             }
             return "";
         }
