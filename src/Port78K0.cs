@@ -490,164 +490,163 @@ namespace MacroCtrl
         /// </summary>
         private void InitPortPage()
         {
-           
-            TabPage page;  
-            XmlElement element;
-            bool flag = false;
-            XmlElement element2 = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//Port.c");
+            TabPage secondPage;
+            XmlElement portElement;
+            bool split = false;
+            XmlElement portCNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//Port.c");
             if (this.portDirNode != null)
             {
-                for (ushort i = 0; i < this.portDirNode.ChildNodes.Count; i = (ushort)(i + 1))
+                for (ushort i = 0; i < this.portDirNode.ChildNodes.Count; i++)
                 {
-                    string text;
-                    element = (XmlElement)this.portDirNode.ChildNodes.Item(i);
-                    this.portPageArray.Add(element.Name.ToString());
-                    TabPage page2 = new TabPage();
-                    page2.AutoScroll = true;
-                    page = new TabPage();
+                    string caption;
+                    portElement = (XmlElement)this.portDirNode.ChildNodes.Item(i);
+                    this.portPageArray.Add(portElement.Name);
+                    TabPage page = new TabPage();
                     page.AutoScroll = true;
-                    if (element.ChildNodes.Count > 8)
+                    secondPage = new TabPage();
+                    secondPage.AutoScroll = true;
+                    if (portElement.ChildNodes.Count > 8)
                     {
-                        flag = true;
+                        split = true;
                     }
                     else
                     {
-                        flag = false;
+                        split = false;
                     }
-                    if (DeviceInfo.isJapLang && element.HasAttribute("JCaption"))
+                    if (DeviceInfo.isJapLang && portElement.HasAttribute("JCaption"))
                     {
-                        text = element.GetAttribute("JCaption");
+                        caption = portElement.GetAttribute("JCaption");
                     }
                     else
                     {
-                        text = element.Name;
+                        caption = portElement.Name;
                     }
-                    if (!flag)
+                    if (!split)
                     {
                         // The Tag drops the first four characters of the element name, so "Port12"
                         // gives "12".
-                        page2.Name = "tp" + ((string)this.portPageArray[i]);
-                        page2.Text = text;
-                        page2.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
-                        this.tabctlPort.Controls.Add(page2);
+                        page.Name = "tp" + ((string)this.portPageArray[i]);
+                        page.Text = caption;
+                        page.Tag = ((string)this.portPageArray[i]).Substring(4);
+                        this.tabctlPort.Controls.Add(page);
                     }
                     else
                     {
-                        page2.Name = "tp" + ((string)this.portPageArray[i]) + "-1";
-                        page2.Text = text + "-1";
-                        page2.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
-                        this.tabctlPort.Controls.Add(page2);
-                        page.Name = "tp" + ((string)this.portPageArray[i]) + "-2";
-                        page.Text = text + "-2";
-                        page.Tag = ((string)this.portPageArray[i]).ToString().Substring(4);
+                        page.Name = "tp" + ((string)this.portPageArray[i]) + "-1";
+                        page.Text = caption + "-1";
+                        page.Tag = ((string)this.portPageArray[i]).Substring(4);
                         this.tabctlPort.Controls.Add(page);
+                        secondPage.Name = "tp" + ((string)this.portPageArray[i]) + "-2";
+                        secondPage.Text = caption + "-2";
+                        secondPage.Tag = ((string)this.portPageArray[i]).Substring(4);
+                        this.tabctlPort.Controls.Add(secondPage);
                     }
                     this.m_Location.X = 0;
                     this.m_Location.Y = 0;
-                    bool flag2 = false;
-                    for (ushort j = 0; j < element.ChildNodes.Count; j = (ushort)(j + 1))
+                    bool secondHalf = false;
+                    for (ushort j = 0; j < portElement.ChildNodes.Count; j++)
                     {
-                        XmlElement element3 = (XmlElement)element.ChildNodes.Item(j);
-                        char[] chArray = element3.Name.ToCharArray();
+                        XmlElement pinElement = (XmlElement)portElement.ChildNodes.Item(j);
+                        char[] pinNameChars = pinElement.Name.ToCharArray();
                         // Pins are moved to the second tab when the first pin whose name ends in a
                         // digit above '7' is reached. Pins 0–7 go on the first tab and the rest on
                         // the second, and the layout position is reset for the new tab.
-                        if ((chArray[chArray.Length - 1] > '7') && !flag2)
+                        if ((pinNameChars[pinNameChars.Length - 1] > '7') && !secondHalf)
                         {
-                            if (flag)
+                            if (split)
                             {
-                                page2 = page;
+                                page = secondPage;
                                 this.m_Location.X = 0;
                                 this.m_Location.Y = 0;
                             }
-                            flag2 = true;
+                            secondHalf = true;
                         }
                         portItem item = new portItem();
-                        item.Caption = element3.Name;
-                        item.Name = "pitm" + element3.Name.ToString();
+                        item.Caption = pinElement.Name;
+                        item.Name = "pitm" + pinElement.Name;
 
-                        item.Pm = "P" + ((string)this.portPageArray[i]).ToString().Substring(4);
+                        item.Pm = "P" + ((string)this.portPageArray[i]).Substring(4);
                         // Pmn is the pin name after the "P" plus port-number prefix, so pin "P123"
                         // on port "12" gives "3". The generator parses Pmn as an integer for ADPC.
-                        item.Pmn = element3.Name.ToString().Substring(item.Pm.ToString().Length);
+                        item.Pmn = pinElement.Name.Substring(item.Pm.Length);
                         // An Nch or Pullup attribute set on the port applies to all its pins and
                         // takes precedence over the pin's own attribute. Without either, the value
                         // is false.
-                        if ((element.Attributes["Nch"] != null) && !string.IsNullOrEmpty(element.Attributes["Nch"].Value))
+                        if ((portElement.Attributes["Nch"] != null) && !string.IsNullOrEmpty(portElement.Attributes["Nch"].Value))
                         {
-                            item.Nch = bool.Parse(element.Attributes["Nch"].Value);
+                            item.Nch = bool.Parse(portElement.Attributes["Nch"].Value);
                         }
-                        else if ((element3.Attributes["Nch"] != null) && !string.IsNullOrEmpty(element3.Attributes["Nch"].Value))
+                        else if ((pinElement.Attributes["Nch"] != null) && !string.IsNullOrEmpty(pinElement.Attributes["Nch"].Value))
                         {
-                            item.Nch = bool.Parse(element3.Attributes["Nch"].Value);
+                            item.Nch = bool.Parse(pinElement.Attributes["Nch"].Value);
                         }
                         else
                         {
                             item.Nch = false;
                         }
-                        if ((element.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(element.Attributes["Pullup"].Value))
+                        if ((portElement.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(portElement.Attributes["Pullup"].Value))
                         {
-                            item.Pullup = bool.Parse(element.Attributes["Pullup"].Value);
+                            item.Pullup = bool.Parse(portElement.Attributes["Pullup"].Value);
                         }
-                        else if ((element3.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(element3.Attributes["Pullup"].Value))
+                        else if ((pinElement.Attributes["Pullup"] != null) && !string.IsNullOrEmpty(pinElement.Attributes["Pullup"].Value))
                         {
-                            item.Pullup = bool.Parse(element3.Attributes["Pullup"].Value);
+                            item.Pullup = bool.Parse(pinElement.Attributes["Pullup"].Value);
                         }
                         else
                         {
                             item.Pullup = false;
                         }
                         // In keeps the portItem's own value unless the XML sets it explicitly.
-                        if ((element3.Attributes["In"] != null) && !string.IsNullOrEmpty(element3.Attributes["In"].Value))
+                        if ((pinElement.Attributes["In"] != null) && !string.IsNullOrEmpty(pinElement.Attributes["In"].Value))
                         {
-                            item.In = bool.Parse(element3.Attributes["In"].Value);
+                            item.In = bool.Parse(pinElement.Attributes["In"].Value);
                         }
                         item.Location = new Point(this.m_Location.X + 5, this.m_Location.Y);
                         this.m_Location.Y += item.Height + 1;
-                        page2.Controls.Add(item);
+                        page.Controls.Add(item);
                         this.portAL.Add(item);
                         // Adds hidden, unused function entries for this pin's change routines if
                         // they are missing, so that the generator and the Setting visibility
                         // toggles always find a node. The Input entry is created only for pins
                         // that can be inputs.
-                        if ((element2.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Input") == null) && item.In)
+                        if ((portCNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Input") == null) && item.In)
                         {
-                            XmlElement element4 = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Input");
+                            XmlElement inputFunction = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Input");
 
                             XmlAttribute newAttr = DeviceInfo.xmlDoc.CreateAttribute("UserName");
-                            element4.Attributes.Append(newAttr);
+                            inputFunction.Attributes.Append(newAttr);
                             newAttr = DeviceInfo.xmlDoc.CreateAttribute("LibName");
                             newAttr.Value = "PORT_Change" + item.MacroName + "Input";
-                            element4.Attributes.Append(newAttr);
+                            inputFunction.Attributes.Append(newAttr);
                             newAttr = DeviceInfo.xmlDoc.CreateAttribute("InUse");
-                            element4.Attributes.Append(newAttr);
+                            inputFunction.Attributes.Append(newAttr);
                             newAttr = DeviceInfo.xmlDoc.CreateAttribute("Visible");
                             newAttr.Value = "false";
-                            element4.Attributes.Append(newAttr);
+                            inputFunction.Attributes.Append(newAttr);
                             newAttr = DeviceInfo.xmlDoc.CreateAttribute("Info");
-                            element4.Attributes.Append(newAttr);
+                            inputFunction.Attributes.Append(newAttr);
                             newAttr = DeviceInfo.xmlDoc.CreateAttribute("JInfo");
-                            element4.Attributes.Append(newAttr);
-                            element2.AppendChild(element4);
+                            inputFunction.Attributes.Append(newAttr);
+                            portCNode.AppendChild(inputFunction);
                         }
-                        if (element2.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Output") == null)
+                        if (portCNode.SelectSingleNode("//DIR/FUNC/PORT/Port.c/PORT_Change" + item.MacroName + "Output") == null)
                         {
-                            XmlElement element5 = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Output");
-                            XmlAttribute attribute2 = DeviceInfo.xmlDoc.CreateAttribute("UserName");
-                            element5.Attributes.Append(attribute2);
-                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("LibName");
-                            attribute2.Value = "PORT_Change" + item.MacroName + "Output";
-                            element5.Attributes.Append(attribute2);
-                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("InUse");
-                            element5.Attributes.Append(attribute2);
-                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("Visible");
-                            attribute2.Value = "false";
-                            element5.Attributes.Append(attribute2);
-                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("Info");
-                            element5.Attributes.Append(attribute2);
-                            attribute2 = DeviceInfo.xmlDoc.CreateAttribute("JInfo");
-                            element5.Attributes.Append(attribute2);
-                            element2.AppendChild(element5);
+                            XmlElement outputFunction = DeviceInfo.xmlDoc.CreateElement("PORT_Change" + item.MacroName + "Output");
+                            XmlAttribute newAttr = DeviceInfo.xmlDoc.CreateAttribute("UserName");
+                            outputFunction.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("LibName");
+                            newAttr.Value = "PORT_Change" + item.MacroName + "Output";
+                            outputFunction.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("InUse");
+                            outputFunction.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("Visible");
+                            newAttr.Value = "false";
+                            outputFunction.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("Info");
+                            outputFunction.Attributes.Append(newAttr);
+                            newAttr = DeviceInfo.xmlDoc.CreateAttribute("JInfo");
+                            outputFunction.Attributes.Append(newAttr);
+                            portCNode.AppendChild(outputFunction);
                         }
                     }
                 }
