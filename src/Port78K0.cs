@@ -659,25 +659,25 @@ namespace MacroCtrl
         /// </summary>
         private void Port78K0_Load(object sender, EventArgs e)
         {
-            bool flag = false;
-            foreach (Control control in this.tabctlPort.Controls)
+            bool inUse = false;
+            foreach (TabPage page in this.tabctlPort.Controls)
             {
-                flag = false;
-                foreach (Control control2 in control.Controls)
+                inUse = false;
+                foreach (portItem item in page.Controls)
                 {
-                    if (((portItem)control2).InUse)
+                    if (item.InUse)
                     {
-                        flag = true;
+                        inUse = true;
                         break;
                     }
                 }
-                if (flag)
+                if (inUse)
                 {
-                    ((TabPage)control).ImageIndex = 0;
+                    page.ImageIndex = 0;
                 }
                 else
                 {
-                    ((TabPage)control).ImageIndex = -1;
+                    page.ImageIndex = -1;
                 }
             }
         }
@@ -689,11 +689,11 @@ namespace MacroCtrl
         public void RefreshPortInuse()
         {
             this._inuse = false;
-            foreach (Control control in this.tabctlPort.Controls)
+            foreach (Control page in this.tabctlPort.Controls)
             {
-                foreach (Control control2 in control.Controls)
+                foreach (portItem item in page.Controls)
                 {
-                    if (((portItem)control2).InUse)
+                    if (item.InUse)
                     {
                         this._inuse = true;
                         return;
@@ -712,17 +712,17 @@ namespace MacroCtrl
             {
                 foreach (TabPage page in this.tabctlPort.TabPages)
                 {
-                    foreach (Control control in page.Controls)
+                    foreach (portItem item in page.Controls)
                     {
-                        ((portItem)control).SetItemDefault();
+                        item.SetItemDefault();
                     }
                 }
             }
             else
             {
-                foreach (Control control2 in this.tabctlPort.TabPages[this.tabctlPort.SelectedIndex].Controls)
+                foreach (portItem item in this.tabctlPort.TabPages[this.tabctlPort.SelectedIndex].Controls)
                 {
-                    ((portItem)control2).SetItemDefault();
+                    item.SetItemDefault();
                 }
             }
         }
@@ -744,37 +744,35 @@ namespace MacroCtrl
         {
             get
             {
-               
-               
-                XmlElement portChannelNode;
+                XmlElement functionNode;
                 // Every control on a page is cast to portItem, so pages must hold only pin items.
-                foreach (Control control in this.tabctlPort.Controls)
+                foreach (Control page in this.tabctlPort.Controls)
                 {
-                    foreach (Control control2 in control.Controls)
+                    foreach (portItem item in page.Controls)
                     {
-                        if (((portItem)control2).isChangeIO)
+                        if (item.isChangeIO)
                         {
-                            portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Input");
-                            if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                            functionNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + item.MacroName + "Input");
+                            if (((functionNode != null) && (functionNode.ChildNodes.Count == 0)) && functionNode.HasAttribute("Visible"))
                             {
-                                portChannelNode.Attributes["Visible"].Value = "true";
+                                functionNode.Attributes["Visible"].Value = "true";
                             }
-                            portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Output");
-                            if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                            functionNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + item.MacroName + "Output");
+                            if (((functionNode != null) && (functionNode.ChildNodes.Count == 0)) && functionNode.HasAttribute("Visible"))
                             {
-                                portChannelNode.Attributes["Visible"].Value = "true";
+                                functionNode.Attributes["Visible"].Value = "true";
                             }
                             continue;
                         }
-                        portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Input");
-                        if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                        functionNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + item.MacroName + "Input");
+                        if (((functionNode != null) && (functionNode.ChildNodes.Count == 0)) && functionNode.HasAttribute("Visible"))
                         {
-                            portChannelNode.Attributes["Visible"].Value = "false";
+                            functionNode.Attributes["Visible"].Value = "false";
                         }
-                        portChannelNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + ((portItem)control2).MacroName + "Output");
-                        if (((portChannelNode != null) && (portChannelNode.ChildNodes.Count == 0)) && portChannelNode.HasAttribute("Visible"))
+                        functionNode = (XmlElement)DeviceInfo.xmlFuncNode.SelectSingleNode("//DIR/FUNC//PORT_Change" + item.MacroName + "Output");
+                        if (((functionNode != null) && (functionNode.ChildNodes.Count == 0)) && functionNode.HasAttribute("Visible"))
                         {
-                            portChannelNode.Attributes["Visible"].Value = "false";
+                            functionNode.Attributes["Visible"].Value = "false";
                         }
                     }
                 }
