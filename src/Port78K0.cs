@@ -3,13 +3,11 @@ namespace MacroCtrl
     using CodeCreator;
     using MacroCtrl.Common;
     using MacroCtrl.Port;
-    using MacroCtrl.Properties;
     using System;
     using System.Collections;
     using System.Collections.Specialized;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Text;
     using System.Windows.Forms;
     using System.Xml;
     /// <summary>
@@ -45,7 +43,7 @@ namespace MacroCtrl
             this.tabctlPort.Multiline = true;
             this.tabctlPort.Name = "tabctlPort";
             this.tabctlPort.SelectedIndex = 0;
-            this.tabctlPort.Size = new Size(0x21a, 400);
+            this.tabctlPort.Size = new Size(538, 400);
             this.tabctlPort.TabIndex = 0;
             this.tabctlPort.ImageList = this.imlPort;
             base.Size = this.tabctlPort.Size;
@@ -54,8 +52,7 @@ namespace MacroCtrl
             this.tr = base.GetTplFile("_chgIO");
             // Templates that call the "port" function are routed to GeneratePortIOCode, so its
             // attach strings have to match those the templates use.
-            CodeCreator.delFunction function = new CodeCreator.delFunction(this.GeneratePortIOCode); 
-            TemplateReader.AddFunction("port", function);
+            TemplateReader.AddFunction("port", new CodeCreator.delFunction(this.GeneratePortIOCode));
             this.portDirNode = DeviceInfo.xmlPortNode;
             // Builds all tabs and pins, and adds any missing PORT_Change function entries to the
             // shared XML. It runs once per instance.
