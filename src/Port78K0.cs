@@ -435,7 +435,7 @@ namespace MacroCtrl
                     defines = defines + "/* ADPC define */";
                     // The loop runs from 0 to the count inclusive, so there are count + 1 defines.
                     // For 8 AD pins this gives PORT_ADPC_0DIO through PORT_ADPC_8DIO, which covers
-                    // every value num can reach above.
+                    // every value adpc can reach above.
                     for (int i = 0; i <= adPinCount; i++)
                     {
                         defines = defines + "\r\n#define PORT_ADPC_" + i.ToString() + "DIO\t\t" + i.ToString();
